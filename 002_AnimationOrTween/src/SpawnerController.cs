@@ -30,6 +30,10 @@ public class SpawnerController : MonoBehaviour
 		_rightSpawner = transform.Find ("RightSpawner").gameObject;
 
 		_state = "notstarted";
+		// The next level loads the wave at GameContext.currentLevel.
+		EventsManager.Register ("nextLevel", () => {
+			_state = "loaded";
+		});
 		GetWavesInfos ();
 	}
 

@@ -7,7 +7,7 @@ public class WaveTextBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-
+		EventsManager.Register<string> ("newwave", NewWave);
 	}
 	
 	// Update is called once per frame
