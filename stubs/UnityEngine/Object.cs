@@ -142,7 +142,7 @@ namespace UnityEngine
 			clone.transform.eulerAngles = transform.eulerAngles;
 			foreach (Component component in _components) {
 				if (!(component is Transform)) {
-					var copy = (Component)component.Copy (clone);
+					Component copy = component.Copy (clone);
 					clone._components.Add (copy);
 					copies [component] = copy;
 				}
@@ -167,7 +167,7 @@ namespace UnityEngine
 			return gameObject.GetComponent<T> ();
 		}
 
-		internal object Copy (GameObject to)
+		internal Component Copy (GameObject to)
 		{
 			var copy = (Component)MemberwiseClone ();
 			copy.gameObject = to;
