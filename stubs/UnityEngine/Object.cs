@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): scene objects, components and transforms, with only
 // what the game's scripts call. It is not Unity; PlayerLoop.cs runs them the way Unity's player does.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -36,8 +37,8 @@ namespace UnityEngine
 		{
 			var copies = new Dictionary<Object, Object> ();
 			GameObject clone = (original as GameObject).Clone (null, copies);
-			foreach (Object copy in copies.Values) {
-				for (System.Type type = copy.GetType (); copy is Component && type != typeof (Component); type = type.BaseType) {
+			foreach (Component copy in copies.Values.OfType<Component> ()) {
+				for (System.Type type = copy.GetType (); type != typeof (Component); type = type.BaseType) {
 					foreach (FieldInfo field in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						if (field.GetValue (copy) is Object value && copies.TryGetValue (value, out Object to)) {
 							field.SetValue (copy, to);
