@@ -205,13 +205,15 @@ public class GameTests
 		Assert.Equal (1, Time.timeScale);
 		Assert.Equal ("Attack1", hero.GetComponent<Animator> ().state);
 
+		// Both due in one frame: one tutorial at a time.
 		EventsManager.Trigger ("GoldUpdate", 10);
+		EventsManager.Trigger ("SoulUpdate", 5);
 		PlayerLoop.Frame ();
 		Assert.Equal (0, Time.timeScale);
+		Assert.Null (Find ("HeroUpgradeTutorial"));
 		PlayerLoop.Click ("TutorialButton");
 		Assert.NotNull (Find ("GoldMenu"));
 
-		EventsManager.Trigger ("SoulUpdate", 5);
 		PlayerLoop.Frame ();
 		Assert.NotNull (Find ("HeroUpgradeTutorial"));
 		PlayerLoop.Click ("TutorialButton");

@@ -19,12 +19,12 @@ public class Easing
 	}
 
 	public static float QuadraticOut (float t) {
-		// e.g. t = 0.5 gives 0.25 here and 0.125 for CubicOut.
-		return t * t;
+		// e.g. t = 0.5 gives 0.75 here and 0.875 for CubicOut.
+		return t * (2 - t);
 	}
 	
 	public static float CubicOut (float t) {
-		return t * t * t;
+		return 1 - (1 - t) * (1 - t) * (1 - t);
 	}
 
 	public delegate float DelegateEasing(float t);

@@ -15,6 +15,7 @@ public class GemAmountButton : MonoBehaviour {
 		});
 
 		UpdateButton ();
+		_init = true;
 	}
 	
 	void UpdateButton(){

@@ -47,10 +47,10 @@ public class TutorialManager : MonoBehaviour
 		if (!PlayerPrefs.HasKey ("game.tutorial.attack") || PlayerPrefs.GetInt ("game.tutorial.attack") == 0) {
 			CheckAttackTutorial ();
 		}
-		if (!PlayerPrefs.HasKey ("game.tutorial.stats") || PlayerPrefs.GetInt ("game.tutorial.stats") == 0) {
+		if (!tutorial && (!PlayerPrefs.HasKey ("game.tutorial.stats") || PlayerPrefs.GetInt ("game.tutorial.stats") == 0)) {
 			CheckHeroStatsTutorial ();
 		}
-		if (!PlayerPrefs.HasKey ("game.tutorial.upgrade") || PlayerPrefs.GetInt ("game.tutorial.upgrade") == 0) {
+		if (!tutorial && (!PlayerPrefs.HasKey ("game.tutorial.upgrade") || PlayerPrefs.GetInt ("game.tutorial.upgrade") == 0)) {
 			CheckHeroUpgradeTutorial ();
 		}
 	}
