@@ -19,8 +19,7 @@ public class GemAmountButton : MonoBehaviour {
 	}
 	
 	void UpdateButton(){
-		double _amount = (double)(amount);
-		if (GameContext.gem < _amount) {
+		if (GameContext.gem < amount) {
 			print ("disable button");
 			gameObject.GetComponent<UIButton> ().isEnabled = false;
 		}else{

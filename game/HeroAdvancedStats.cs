@@ -198,7 +198,7 @@ public class HeroAdvancedStats : MonoBehaviour {
 
         // Exponential interpolation
         float result = (1 - Mathf.Pow((1 - ((input - 1) / 2000)), 2)) * EVASION_LIMIT + DEFAULT_EVASION_CHANCE + _passives.GetPassiveValue("evasion");
-        return Mathf.Min(EVASION_LIMIT, result); ;
+        return Mathf.Min(EVASION_LIMIT, result);
     }
 
     public float GetRange()

@@ -37,7 +37,7 @@ public class HeroHealthBarController : MonoBehaviour {
 
         int max = (int)_hero.GetComponent<HeroAdvancedStats>().GetAdvancedStats("max_hp");
 
-        float t = ((float)current / (float)max);
+        float t = (float)current / max;
         _value.GetComponent<UILabel>().text = current.ToString();
         bar.GetComponent<UIWidget>().width = (int)(_initialSize * t);
     }

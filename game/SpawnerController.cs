@@ -97,7 +97,7 @@ public class SpawnerController : MonoBehaviour
 		// The wave index is the current level, not a counter.
 		_currentWave = GameContext.currentLevel;
 		_state = "spawning";
-		string wave_name = (string)_infos [_currentWave] ["name"];
+		string wave_name = _infos [_currentWave] ["name"];
 		EventsManager.Trigger ("newwave", wave_name);
 
 		_spawnTime.Clear ();

@@ -58,7 +58,7 @@ public class UpgradePassive : MonoBehaviour
 			_costComponent.ChangeCost (-1);
 		}
 		
-		double c = _costComponent.cost;
+		int c = _costComponent.cost;
 		if (GameContext.soul < c || c == -1) {
 			gameObject.GetComponent<UIButton>().isEnabled = false;
 		}
